@@ -37,7 +37,7 @@ namespace NLCliElevator
             MainVM.Create(clientId);
             App.Main();
 
-            return 0;
+            return App.ExitCode;
         }
     }
 }

@@ -35,7 +35,13 @@ namespace NLCliElevator
 
         private async void BtnAllow_Click(object sender, RoutedEventArgs e)
         {
-            await ViewModel.AllowAsync();
+            if (!await ViewModel.AllowAsync())
+            {
+                ViewModel.ErrorMessage = "Failed to elevate the client";
+                return;
+            }
+
+            App.ExitCode = 0;
             Close();
         }
     }
