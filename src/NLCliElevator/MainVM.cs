@@ -103,7 +103,7 @@ namespace NLCliElevator
 
         public async Task Connect()
         {
-            Exception error = null; ;
+            Exception error = null;
             ClientState = ClientState.Connecting;
             ClientInfo clientInfo = null;
             // Connect and lookup run off the UI thread; an exception is captured and reported
